@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Client.Table;
 
 /// <summary>
 /// 车辆界面

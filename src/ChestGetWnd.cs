@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Client.Table;
 
 /// <summary>
 /// 宝箱获取车辆界面

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using Client.Table;
 
 /// <summary>
 /// Loot-chest screen: spends gold for one draw or gems for ten, plays a quality-specific animation,

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Client.Table;
 
 /// <summary>
 /// Daily-quest and achievement tabs plus three activity chests; every state change rebuilds the

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Client.Table;
 
 /// <summary>
 /// Driving HUD for a battle. Before firing it shows the pre-start anchors; SetFire(true) swaps to

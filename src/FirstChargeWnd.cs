@@ -1,4 +1,5 @@
 using UnityEngine;
+using Client.Table;
 
 /// <summary>
 /// Gift panel whose reward unlocks after a watched video; FirstCharge 0 offers the video, 1 allows

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using DataTable;
+using Client.Table;
 
 public class GameLevel : BaseLevel
 {

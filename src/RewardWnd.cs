@@ -1,4 +1,5 @@
 using UnityEngine;
+using Client.Table;
 
 public class RewardWnd : BaseWindow
 {

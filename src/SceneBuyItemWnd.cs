@@ -1,4 +1,5 @@
 using UnityEngine;
+using Client.Table;
 
 /// <summary>
 /// Out-of-stock dialog offering the item for a watched video. Time stays frozen from enable until

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Client.Table;
 
 /// <summary>
 /// Shared state for every vehicle; UnitInfo builds the subclass and forwards Unity callbacks to it.

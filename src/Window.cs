@@ -156,6 +156,11 @@ public static class WindowExtensions
 		userData.Data = data;
 	}
 
+	public static void SetUserData<T>(this GameObject gameObject, T data)
+	{
+		SetUserData(gameObject, (System.Object)data);
+	}
+
 
 	public static T GetUserData<T>(this GameObject gameObject)
 	{

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UserData : MonoBehaviour
+{
+	public object Data;
+}
