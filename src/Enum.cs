@@ -139,3 +139,10 @@ public enum EUnitType
     FLY,
     RAMDOM_CAR
 }
+
+public enum EMessageStyle
+{
+	OK=0,
+	OK_CANCEL,
+	CANCLE
+}

@@ -46,6 +46,6 @@ public class QuestDoubleWnd : BaseWindow
 
         GameLevel.DoubleGold = false;
 
-        Window<SceneReviveWnd>.Close();
+        Window<QuestDoubleWnd>.Close();
     }
 }

@@ -36,6 +36,7 @@ public class ShopWnd : BaseWindow
 
     public void BindBuyDone()
     {
+        Window<EmptyForLoadingWnd>.Close();
         if (null == mUserPay || !Singleton<PlayerDataManager>.Instance.RequestBuyGem(mUserPay.ID))
         {
             Window<MessageWnd>.Open().SetMessage(Localization.Get("提示"), "领取失败", EMessageStyle.OK);
@@ -313,6 +314,7 @@ public class ShopWnd : BaseWindow
         AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
 
         activity.Call("bzs", mUserPay.ID, gameObject.name);
+        Window<EmptyForLoadingWnd>.Open();
     }
 
     void pw()

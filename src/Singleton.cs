@@ -1,0 +1,17 @@
+/// <summary>
+/// 单例, 第一次访问 Instance 时创建
+/// </summary>
+public class Singleton<T> where T : class, new()
+{
+	private static T mInstance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (mInstance == null)
+				mInstance = new T();
+			return mInstance;
+		}
+	}
+}
