@@ -6,7 +6,7 @@ using UnityEngine;
 public class PickPeople : MonoBehaviour
 {
     /// <summary>乘客样式的个数(Quan_XiaChe_Fx里People的子节点数)</summary>
-    public int PeopleCount = 1;
+    public int PeopleCount = 3;
 
     private void OnTriggerEnter(Collider collider)
     {

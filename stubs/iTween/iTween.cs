@@ -56,7 +56,7 @@ public class iTween : MonoBehaviour
 		mElapsed += dt;
 		float p = mTime > 0f ? Mathf.Clamp01(mElapsed / mTime) : 1f;
 		float e = mEase == EaseType.easeOutQuad ? -p * (p - 2f) : p;
-		if (mOnUpdate != null) mOnUpdate(mFrom + (mTo - mFrom) * e);
+		if (mOnUpdate != null) mOnUpdate(p < 1f ? mFrom + (mTo - mFrom) * e : mTo);
 		if (p < 1f) return;
 		Destroy(this);
 		if (mOnComplete != null) mOnComplete(null);
