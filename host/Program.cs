@@ -53,7 +53,7 @@ public static class Program
 		}
 	}
 
-	static string Run(string command)
+	public static string Run(string command)
 	{
 		string[] parts = command.Split(' ', 2);
 		string rest = parts.Length > 1 ? parts[1].Trim() : "";
@@ -166,7 +166,7 @@ public static class Program
 		return same > 1 && index > 1 ? t.name + "#" + index : t.name;
 	}
 
-	static GameObject FindUI(string path)
+	public static GameObject FindUI(string path)
 	{
 		if (WindowsRoot.UI == null) return null;
 		Transform t = WindowsRoot.UI.transform;
@@ -186,7 +186,7 @@ public static class Program
 	}
 
 	// Each open window: its visible labels and clickable objects, as a tree (full) or as one path a line (for changes).
-	static List<string> Show(bool tree)
+	public static List<string> Show(bool tree)
 	{
 		var lines = new List<string>();
 		if (WindowsRoot.UI == null) return lines;
