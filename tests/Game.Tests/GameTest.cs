@@ -54,6 +54,23 @@ public abstract class GameTest : IDisposable
 
 	protected static PlayerData Data => Singleton<PlayerDataManager>.Instance.Data;
 
+	// The SDK's callbacks arrive on the Startup scene's Main Script.
+	protected static TBCBMessage Sdk => MainScript.Instance.GetComponent<TBCBMessage>();
+
+	// Quest 1 (and the given quests) done, then the main screen's endless button.
+	protected static void OpenRun(params int[] quests)
+	{
+		Data.Quest.Add(1);
+		Data.Quest.AddRange(quests);
+		Do("click InGameMainWnd/AnchorBottom/ButtonEndless");
+	}
+
+	protected static void StartRun(params int[] quests)
+	{
+		OpenRun(quests);
+		Do("click FightMainWnd/AnchorBottomRightBotton/ButtonFire");
+	}
+
 	// A host command (`click <path>`, `wait 2`, `trigger Money`, ...); fails the test when the host refuses it.
 	protected static void Do(string command)
 	{

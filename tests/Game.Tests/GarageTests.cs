@@ -204,10 +204,9 @@ public class GarageTests : GameTest
 	public void PurchaseCallbackGrantsTheGemsWithAFirstTimeBonusOnce()
 	{
 		StartGame();
-		TBCBMessage sdk = GameObject.Find("Main Script").GetComponent<TBCBMessage>();
 		OpenShopTab("ToggleGem");
 		Do("click ShopWnd/Scroll View/ItemGrid/ItemControlGem(Clone)/ButtonBuy");
-		sdk.TBLoginStrCallBack("1");
+		Sdk.TBLoginStrCallBack("1");
 		Do("wait 1");
 		Assert.False(Shown("EmptyForLoadingWnd"));
 		Assert.Equal("领取成功", Text("MessageWnd/LabelContent"));
@@ -215,7 +214,7 @@ public class GarageTests : GameTest
 		Do("click MessageWnd/ItemGrid/ButtonConfirm");
 		Do("wait 1");
 		Do("click ShopWnd/Scroll View/ItemGrid/ItemControlGem(Clone)/ButtonBuy");
-		sdk.TBLoginStrCallBack("1");
+		Sdk.TBLoginStrCallBack("1");
 		Assert.Equal(180, Data.Gem);
 	}
 
@@ -224,7 +223,7 @@ public class GarageTests : GameTest
 	{
 		StartGame();
 		OpenShopTab("ToggleGem");
-		GameObject.Find("Main Script").GetComponent<TBCBMessage>().TBLoginStrCallBack("1");
+		Sdk.TBLoginStrCallBack("1");
 		Assert.Equal("领取失败", Text("MessageWnd/LabelContent"));
 		Assert.Equal(0, Data.Gem);
 	}

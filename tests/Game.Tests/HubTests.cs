@@ -141,7 +141,7 @@ public class HubTests : GameTest
 		Do("click FirstChargeWnd/ButtonMovie");
 		Assert.Contains(Logs, l => l.Contains("fcm(FirstChargeWnd(Clone))"));
 		Assert.False(Shown("FirstChargeWnd/ButtonReceive"));
-		MainScript.Instance.GetComponent<TBCBMessage>().TBLogoutCallBack();
+		Sdk.TBLogoutCallBack();
 		Assert.Equal(1, Data.MovieCount);
 		Assert.False(Shown("FirstChargeWnd/ButtonMovie"));
 		Do("click FirstChargeWnd/ButtonReceive");

@@ -26,7 +26,7 @@ public class QuestTests : GameTest
 	static void WatchVideo()
 	{
 		Do("click SceneReviveWnd/ItemGrid/ButtonMovie");
-		GameObject.Find("Main Script").GetComponent<TBCBMessage>().TBLogoutCallBack();
+		Sdk.TBLogoutCallBack();
 		Do("wait 0.2");
 	}
 

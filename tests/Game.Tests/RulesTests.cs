@@ -12,11 +12,7 @@ public class RulesTests : GameTest
 	{
 		StartGame();
 		Data.Package.List.AddRange(items);
-		Data.Quest.Add(1);
-		if (wanted)
-			Data.Quest.Add(5);
-		Do("click InGameMainWnd/AnchorBottom/ButtonEndless");
-		Do("click FightMainWnd/AnchorBottomRightBotton/ButtonFire");
+		StartRun(wanted ? new[] { 5 } : new int[0]);
 		return Singleton<UnitManager>.Instance.LocalPlayer;
 	}
 

@@ -13,19 +13,6 @@ public class RunTests : GameTest
 
 	static readonly string[] Traffic = { "Traffic01", "Traffic02", "Traffic03" };
 
-	void OpenRun(params int[] quests)
-	{
-		Data.Quest.Add(1);
-		Data.Quest.AddRange(quests);
-		Do("click InGameMainWnd/AnchorBottom/ButtonEndless");
-	}
-
-	void StartRun(params int[] quests)
-	{
-		OpenRun(quests);
-		Do("click " + Fight + "AnchorBottomRightBotton/ButtonFire");
-	}
-
 	void CrashUntilOver()
 	{
 		for (int i = 0; i < 60 && !Shown("FightLoseWnd"); i++)
@@ -181,7 +168,7 @@ public class RunTests : GameTest
 		Do("click " + Fight + "AnchorBottom/ButtonItem1");
 		Assert.False(Shown("FightMainWnd"));
 		Assert.Equal("数量不足", Text("SceneBuyItemWnd/LabelTitle"));
-		GameObject.Find("Main Script").GetComponent<TBCBMessage>().TBLogoutCallBack();
+		Sdk.TBLogoutCallBack();
 		Do("wait 1");
 		Assert.False(Shown("SceneBuyItemWnd"));
 		Assert.True(Shown("FightMainWnd"));
