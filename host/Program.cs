@@ -177,7 +177,7 @@ public static class Program
 			{
 				Transform c = t.GetChild(i);
 				string n = Name(c);
-				if (n == part || n == part + "(Clone)" || n.Replace("(Clone)", "") == part) next = c;
+				if (n == part || n.Replace("(Clone)", "") == part) next = c;
 			}
 			if (next == null) return null;
 			t = next;
