@@ -112,21 +112,29 @@ public static class Program
 		return null;
 	}
 
-	// The physics engine's report: the local player's collider touches a scene object; both sides hear of it.
-	static string Touch(string name, bool trigger)
+	// The physics engine's report: one collider (by default the local player's) touches the nearest scene object of
+	// a name; both sides hear of it.
+	static string Touch(string names, bool trigger)
 	{
 		LocalPlayer player = Singleton<UnitManager>.Instance.LocalPlayer;
 		if (player == null || player.UnitInfo == null) return "no local player";
-		Collider own = player.UnitInfo.GetComponentInChildren<Collider>();
-		Vector3 at = player.UnitInfo.transform.position;
-		GameObject target = All().Where(g => g.activeInHierarchy && (g.name == name || g.name == name + "(Clone)") && g.GetComponent<Collider>() != null)
-			.OrderBy(g => Vector3.Distance(g.transform.position, at)).FirstOrDefault();
-		if (target == null) return "no such object with a collider: " + name;
-		Collider other = target.GetComponent<Collider>();
+		string[] name = names.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (name.Length == 0 || name.Length > 2) return "trigger|collide <object> [<other>]";
+		Collider own = name.Length > 1 ? Nearest(name[1], player.UnitInfo.transform.position) : player.UnitInfo.GetComponentInChildren<Collider>();
+		if (own == null) return "no such object with a collider: " + name[1];
+		Collider other = Nearest(name[0], own.transform.position);
+		if (other == null) return "no such object with a collider: " + name[0];
 		Deliver(other, own, trigger);
 		Deliver(own, other, trigger);
 		EngineHost.Advance(SettleTime);
 		return null;
+	}
+
+	static Collider Nearest(string name, Vector3 at)
+	{
+		GameObject target = All().Where(g => g.activeInHierarchy && (g.name == name || g.name == name + "(Clone)") && g.GetComponent<Collider>() != null)
+			.OrderBy(g => Vector3.Distance(g.transform.position, at)).FirstOrDefault();
+		return target != null ? target.GetComponent<Collider>() : null;
 	}
 
 	static void Deliver(Collider to, Collider from, bool trigger)
@@ -173,11 +181,11 @@ public static class Program
 		foreach (string part in path.Split('/'))
 		{
 			Transform next = null;
-			for (int i = 0; i < t.childCount && next == null; i++)
+			for (int i = 0; i < t.childCount && (next == null || !next.gameObject.activeInHierarchy); i++)
 			{
 				Transform c = t.GetChild(i);
 				string n = Name(c);
-				if (n == part || n.Replace("(Clone)", "") == part) next = c;
+				if ((n == part || n.Replace("(Clone)", "") == part) && (next == null || c.gameObject.activeInHierarchy)) next = c;
 			}
 			if (next == null) return null;
 			t = next;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 场景Buff(Shield、Xiuli、Boom)：本地玩家碰到加上BuffID这个Buff
+/// 场景Buff(Shield、Xiuli、Money02、Boom)：本地玩家碰到加上BuffID这个Buff
 /// </summary>
 public class PickBuff : MonoBehaviour
 {

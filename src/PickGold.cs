@@ -2,7 +2,7 @@ using UnityEngine;
 using Client.Table;
 
 /// <summary>
-/// 场景金币(Money、Money02)：本地玩家碰到加金币，双倍金币Buff期间乘上GoldMultipy
+/// 场景金币(Money)：本地玩家碰到加金币，双倍金币Buff期间乘上GoldMultipy
 /// </summary>
 public class PickGold : MonoBehaviour
 {

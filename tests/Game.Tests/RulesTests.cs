@@ -163,7 +163,8 @@ public class RulesTests : GameTest
 	[Fact]
 	public void PoolsHandBackDespawnedInstancesInsteadOfMakingNewOnes()
 	{
-		Run(true, new Item { ID = 6, Num = 1 });
+		// shielded: the police reach the stopped player, and an arrest would end the run
+		Run(true, new Item { ID = 6, Num = 1 }).God = true;
 		List<UnitInfo> cars = Object.FindObjectsOfType<UnitInfo>().Where(u => u.UnitType == EUnitType.RAMDOM_CAR).ToList();
 		Unit police = Police();
 		police.Hurt(1000);
