@@ -92,7 +92,11 @@ public static class Localization
 			if (string.IsNullOrEmpty(mLanguage)) mLanguage = PlayerPrefs.GetString("Language", "English");
 			return mLanguage;
 		}
-		set { mLanguage = value; }
+		set
+		{
+			mLanguage = value;
+			foreach (UILocalize loc in UILocalize.list.ToArray()) loc.OnLocalize();
+		}
 	}
 
 	public static string Get(string key)
