@@ -86,14 +86,15 @@ public class PlayerDataManager : Singleton<PlayerDataManager>
 			Window<InGameMainWnd>.UpdateResources(mData);
 	}
 
-	// 换日: 每日任务, 活跃度, 计数与限购重置 (成就也读这份计数, 即成就按当日计数)
+	// 换日: 每日任务, 活跃度, 每日任务类型的计数与限购重置 (成就的累计类型计数保留)
 	private void CheckDay()
 	{
 		long today = DateTime.Now.Date.Ticks;
 		if (mData.DailyTime == today)
 			return;
 		mData.DailyTime = today;
-		mData.DailyTypeData = new DailyTypeData();
+		TaskDaily[] dailies = Singleton<TaskDailyManager>.Instance.GetAllItem();
+		mData.DailyTypeData.List.RemoveAll(x => Array.Exists(dailies, d => d.Type == x.Type));
 		mData.DailyQuestData = new DailyQuestData();
 		mData.ShopData = new ShopData();
 		Save();

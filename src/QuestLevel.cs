@@ -35,7 +35,7 @@ public class QuestLevel : GameLevel
         base.OnLoadingFinished();
 
         FightMainWnd wnd = Window<FightMainWnd>.Open();
-        wnd.BindQuestText(string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(mCurrentQuest.Type).Desc), mCurrentQuest.Target));
+        wnd.BindQuestText(string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(mCurrentQuest.Type).Desc), mCurrentQuest.Target).Replace("警车", "敌车").Replace("警方单位", "敌方单位"));
         wnd.UpdateDesc(mGoal, 0, mCurrentQuest.Target);
     }
 

@@ -187,8 +187,21 @@ public class HubTests : GameTest
 		Assert.Equal("Notice", Localization.Get("提示"));
 		Assert.Equal("English", PlayerPrefs.GetString("Language"));
 		Assert.True(UI("LanguageWnd/Scroll View/ItemGrid/ToggleEnglish").GetComponent<UIToggle>().value);
+		Assert.Equal("English", Text("LanguageWnd/Scroll View/ItemGrid/ToggleEnglish/Label"));
 		Do("click LanguageWnd/ButtonClose");
 		Assert.True(Shown("SetupWnd"));
+		Assert.Equal("Language", Text("SetupWnd/ButtonLanguage/Label"));
+		Do("click SetupWnd/ButtonClose");
+		Do("wait 1");
+		Assert.Equal("Settings", Text(Hub + "AnchorTopRight/ButtonSetup/Label"));
+		Do("click " + Hub + "AnchorTopRight/ButtonSetup");
+		Do("click SetupWnd/ButtonLanguage");
+		Do("click LanguageWnd/Scroll View/ItemGrid/ToggleChineseSimplified");
+		Assert.Equal("英语", Text("LanguageWnd/Scroll View/ItemGrid/ToggleEnglish/Label"));
+		Do("click LanguageWnd/ButtonClose");
+		Assert.Equal("语言", Text("SetupWnd/ButtonLanguage/Label"));
+		Do("click SetupWnd/ButtonClose");
+		Assert.Equal("设置", Text(Hub + "AnchorTopRight/ButtonSetup/Label"));
 	}
 
 	[Fact]
@@ -284,12 +297,14 @@ public class HubTests : GameTest
 	{
 		StartGame();
 		Count(1, 60);
+		Count(11, 323);
 		Data.DailyQuestData.Activity = 40;
 		Data.AchievementData.List.Add(new DailyQuestItemData { ID = 1, Receive = 1 });
 		Data.DailyTime = DateTime.Now.Date.AddDays(-1).Ticks;
 		Do("click " + Hub + "AnchorBottomRight/ButtonDailyQuest");
 		Assert.Contains("0/100", Text(Daily + "SliderActivity/LabelActivity"));
-		Assert.Empty(Data.DailyTypeData.List);
+		Assert.Null(Data.DailyTypeData.List.Find(x => x.Type == 1));
+		Assert.Equal(323, Data.DailyTypeData.List.Find(x => x.Type == 11).Count);
 		Assert.Equal(0, Data.DailyQuestData.Activity);
 		Assert.Single(Data.AchievementData.List);
 		Assert.Equal(DateTime.Now.Date.Ticks, Data.DailyTime);

@@ -67,6 +67,23 @@ public class QuestTests : GameTest
 	}
 
 	[Fact]
+	public void TheDoubleGoldVideoDoublesTheRunGoldButNotTheQuestGold()
+	{
+		StartQuest(1);
+		Do("wait 3");
+		for (int i = 0; i < 5; i++)
+			Do("trigger Money");
+		Do("click QuestDoubleWnd/ButtonMovie");
+		Sdk.TBLogoutCallBack();
+		Do("wait 1");
+		GameLevel level = GameLevel.Instance;
+		int gold = (level.Level * 10 + 50) * 2 + level.QuestMoney;
+		Assert.Equal("100(双倍)", Text(Lose + "AnchorCenter/LabelAddGold"));
+		Assert.Equal(gold.ToString(), Text(Lose + "AnchorCenter/LabelAllGold"));
+		Assert.Equal(1000 + gold, Data.Gold);
+	}
+
+	[Fact]
 	public void OnlyTheQuestsGoalKindCountsTowardsIt()
 	{
 		StartQuest(1);

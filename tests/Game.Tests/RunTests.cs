@@ -127,6 +127,20 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void TheResultsVideoGrantsTheSettingsGems()
+	{
+		StartGame();
+		StartRun();
+		CrashUntilOver();
+		Sdk.TBLogoutCallBack();
+		Do("wait 1");
+		int gem = Singleton<Client.Table.SettingManager>.Instance.GetAllItem()[0].AdvGem;
+		Assert.Equal(gem, Data.Gem);
+		Assert.Equal("恭喜你成功领取了 [8DEEEE]" + gem + "钻石[-]", Text("MessageWnd/LabelContent"));
+		Assert.Equal(Text("MessageWnd/LabelContent"), Text(Lose + "AnchorCenter/LabelGetMovieGold"));
+	}
+
+	[Fact]
 	public void KeysAndSteeringButtonsSteerOnlyOnceTheRunIsFired()
 	{
 		StartGame();
