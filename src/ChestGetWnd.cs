@@ -50,9 +50,7 @@ public class ChestGetWnd : BaseWindow
             UnitBase item = Singleton<UnitBaseManager>.Instance.GetItem(role[0]);
             if (item == null)
             {
-                // This log passes the list object, not the ID, so the message does not show which
-                // ID failed.
-                Debug.LogErrorFormat("{0}: 找不到表格数据UnitBase[{1}]", GetType().ToString(), role);
+                Debug.LogErrorFormat("{0}: 找不到表格数据UnitBase[{1}]", GetType().ToString(), role[0]);
                 return;
             }
 
@@ -119,7 +117,7 @@ public class ChestGetWnd : BaseWindow
             UnitBase item = Singleton<UnitBaseManager>.Instance.GetItem(role[i]);
             if (item == null)
             {
-                Debug.LogErrorFormat("{0}: 找不到表格数据UnitBase[{1}]", GetType().ToString(), role);
+                Debug.LogErrorFormat("{0}: 找不到表格数据UnitBase[{1}]", GetType().ToString(), role[i]);
                 // A bad entry leaves its slot hidden and moves on after one frame, without the
                 // half-second reveal delay.
                 yield return null;

@@ -295,7 +295,8 @@ public class FightLoseWnd : BaseWindow
 
     void Update()
     {
-        mPlayer.CarController.SetSteer(0);
+        if (mPlayer != null)
+            mPlayer.CarController.SetSteer(0);
     }
 
 

@@ -610,8 +610,8 @@ public class FightMainWnd : BaseWindow
 
             InitItem();
 
-            // The cooldown runs 10 s, yet the label counts from 30, so it shows 30 at the start
-            // and reaches 0 when the slider does.
+            // The cooldown runs 10 s and the label counts down from 10, reaching 0 when the slider
+            // does.
             iTween.ValueTo(sender.gameObject, iTween.Hash(
                 "from", 1,
                 "to", 0,
@@ -621,7 +621,7 @@ public class FightMainWnd : BaseWindow
                     float percent = (float)value;
                     sliderCD.value = percent;
 
-                    float left = 30f * percent;
+                    float left = 10f * percent;
                     if (left <= 0f)
                     {
                         labelCD.text = string.Empty;

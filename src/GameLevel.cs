@@ -185,7 +185,7 @@ public class GameLevel : BaseLevel
         {
             if (mLevel == 1)
             {
-                mLevelBase.PoliceCar--;
+                policeCarNum--;
 
                 StartCoroutine(AddUnit(1002, 1));
             }

@@ -93,6 +93,8 @@ public class GuideWnd : BaseWindow
 				windowName = mCurrentGuide.Control.Substring(0, separator);
 				childPath = mCurrentGuide.Control.Substring(separator + 1);
 			}
+			GameObject windowObject = GameObject.Find(windowName);
+			control = windowObject ? windowObject.transform : null;
 			if (control && !string.IsNullOrEmpty(childPath))
 			{
 				control = control.Find(childPath);

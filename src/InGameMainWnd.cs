@@ -113,8 +113,7 @@ public class InGameMainWnd : BaseWindow
 
     void InitHight()
     {
-        // Only the day of the month is compared, not the full date.
-        NGUITools.SetActive(mHightFirstCharge.gameObject, Singleton<PlayerDataManager>.Instance.LastSigninTime.Day != DateTime.Now.Day);
+        NGUITools.SetActive(mHightFirstCharge.gameObject, Singleton<PlayerDataManager>.Instance.LastSigninTime.Date != DateTime.Now.Date);
         bool dailyQuestFlag = false;
 
         DailyQuestData dailyQuestEntityData = Singleton<PlayerDataManager>.Instance.RequestDailyQuestData();

@@ -98,8 +98,7 @@ public class MoveToPoints : MonoBehaviour
             UnitInfo _info = coll.GetComponentInParent<UnitInfo>();
             if (_info != null)
             {
-                // Hurt receives a negative amount here.
-                _info.Unit.Hurt(-50);
+                _info.Unit.Hurt(50);
             }
         }
 

@@ -138,7 +138,7 @@ public class ProceduralTilesInfo : MonoBehaviour {
     }
 
     public void OnDespawned() {
-        StopCoroutine(OnSpawned());
+        StopCoroutine("OnSpawned");
         for (int i = 0; i < mGoldList.Count; i++) {
             // Items whose object is already inactive are skipped and not handed back to the pool.
             if (mGoldList[i].activeSelf) {

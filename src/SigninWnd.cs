@@ -84,7 +84,7 @@ public class SigninWnd : BaseWindow
             UISprite spriteColor = itemControlGO.transform.GetComponent<UISprite>("SpriteColor");
             BoxCollider boxCollider = itemControlGO.transform.GetComponent<BoxCollider>();
             bool haveSignin = i <= Singleton<PlayerDataManager>.Instance.Data.SigninCount;
-            bool signinToday = !(Singleton<PlayerDataManager>.Instance.LastSigninTime.Day == System.DateTime.Now.Day);
+            bool signinToday = !(Singleton<PlayerDataManager>.Instance.LastSigninTime.Date == System.DateTime.Now.Date);
             
             lblDay.text = string.Format(Localization.Get("第{0}天"), i);
 

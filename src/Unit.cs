@@ -251,9 +251,8 @@ public abstract class Unit
             UnitInfo unitInfo = collider.GetComponentInParent<UnitInfo>();
             if (unitInfo != null)
             {
-                // A negative damage value passes through Hurt into AddHP(+50), so units within 3
-                // units are healed, including this wreck.
-                unitInfo.Unit.Hurt(-50);
+                // Units within 3 units take 50 damage; the wreck itself is already dead and ignores it.
+                unitInfo.Unit.Hurt(50);
             }
         }
 

@@ -84,15 +84,17 @@ public class UnitInfo : MonoBehaviour
                 Singleton<UnitManager>.Instance.Add(mUnit);
 
             mUnit.Revive();
+            UpdateUnitName(string.Empty);
         }
     }
 
     public void OnDespawned()
     {
-        // The name box is returned to its pool but the field keeps its reference.
+        // The name box is returned to its pool; the next spawn takes one of its own.
         if (mUnit != null && mUnitNameBox != null)
         {
             Singleton<UnitNameBoxPoolManager>.Instance.Recycle(mUnitNameBox);
+            mUnitNameBox = null;
         }
     }
 
@@ -113,7 +115,7 @@ public class UnitInfo : MonoBehaviour
         if (mUnitNameTarget == null)
             return;
 
-        // Only one name box is created; the name argument is not used.
+        // A name box is created only while the unit has none; the name argument is not used.
         if (mUnitNameBox == null)
         {
             mUnitNameBox = Singleton<UnitNameBoxPoolManager>.Instance.Spawn(mUnitNameTarget);

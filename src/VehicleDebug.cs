@@ -24,6 +24,7 @@ public class VehicleDebug : MonoBehaviour
         mVehicleParent = GetComponent<VehicleParent>();
         hitTime  = collisionTimeGap;
         groundTime = groundTimeGap;
+        mphTime = mphTimeGap;
     }
     
     void FixedUpdate()

@@ -8,6 +8,7 @@ public class WindowsRoot : MonoBehaviour
 
     void Awake()
     {
+        Instance = this;
         UI = GameObject.Find("UI");
         HUD = GameObject.Find("HUD");
 

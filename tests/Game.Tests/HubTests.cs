@@ -72,6 +72,8 @@ public class HubTests : GameTest
 	public void SigninClaimsTodaysRewardOnce()
 	{
 		StartGame();
+		// last signed in on this day of the month, a year ago
+		Data.SigninTime = DateTime.Now.AddYears(-1).Ticks;
 		Do("click " + Hub + "AnchorTopLeft/ButtonSignin");
 		Do("click SigninWnd/Scroll View/ItemGrid/ItemControl(Clone)");
 		Assert.Equal(1, Data.SigninCount);

@@ -57,6 +57,7 @@ public class QuestTests : GameTest
 		Assert.False(Shown("FightMainWnd"));
 		Do("click QuestDoubleWnd/ButtonCancel");
 		Do("wait 1");
+		Assert.False(Shown("QuestDoubleWnd"));
 		Assert.Equal("任务完成", Text(Lose + "AnchorTop/LabelResult"));
 		Assert.Equal("200", Text(Lose + "AnchorCenter/LabelQuestGold"));
 		Assert.Contains(1, Data.Quest);

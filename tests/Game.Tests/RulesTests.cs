@@ -95,7 +95,7 @@ public class RulesTests : GameTest
 	{
 		LocalPlayer player = Run(true);
 		Unit police = Police();
-		police.Transform.position = player.Transform.position + Vector3.forward * 10;
+		police.Transform.position = player.Transform.position + Vector3.right * 2;
 		police.Hurt(150);
 		Assert.Equal(50, police.GetCurrentHP());
 		int score = GameLevel.Instance.Fraction;
@@ -105,11 +105,18 @@ public class RulesTests : GameTest
 		Assert.Equal(score + 10, GameLevel.Instance.Fraction);
 		Assert.DoesNotContain(police, Singleton<UnitManager>.Instance.PoliceCar);
 		Assert.NotNull(GameObject.Find("Fx_Fire_Bomb"));
+		// the blast hurts the player 2 units away
+		Assert.Equal("950/1000", Text(HP));
 		Do("wait 4");
 		Assert.False(police.UnitInfo.gameObject.activeSelf);
 		Assert.Null(GameObject.Find("Fx_Fire_Bomb"));
 		player.Hurt(300);
-		Assert.Equal("700/1000", Text(HP));
+		Assert.Equal("650/1000", Text(HP));
+		// a tanker rammed blows up too: the crash's 20 to 99, then the blast's 50
+		// (traffic is bound to a path as the tiles do, here one that starts and ends at the player)
+		PoolUnitHelper.SpawnUnit(2008).GetComponent<MoveToPoints>().Bind(new List<Transform> { player.Transform, player.Transform });
+		Do("collide Tanker01");
+		Assert.InRange(player.GetCurrentHP(), 650 - 149, 650 - 70);
 		player.Hurt(700);
 		Do("wait 4.5");
 		Assert.True(player.Dead);
@@ -121,6 +128,8 @@ public class RulesTests : GameTest
 	public void APoliceCarBesideASlowPlayerFillsTheArrestMeterUntilArrest()
 	{
 		LocalPlayer player = Run(true);
+		// one police car at level 1, so that only the parked one fills the meter
+		Singleton<LevelBaseManager>.Instance.GetItem(1).PoliceCar = 1;
 		Unit police = Police();
 		UISlider meter = player.UnitInfo.UnitNameBox.SliderCatch;
 		Assert.False(meter.gameObject.activeSelf);
@@ -167,15 +176,19 @@ public class RulesTests : GameTest
 		Run(true, new Item { ID = 6, Num = 1 }).God = true;
 		List<UnitInfo> cars = Object.FindObjectsOfType<UnitInfo>().Where(u => u.UnitType == EUnitType.RAMDOM_CAR).ToList();
 		Unit police = Police();
+		UnitNameBox box = police.UnitInfo.UnitNameBox;
 		police.Hurt(1000);
 		Transform fx = GameObject.Find("Fx_Fire_Bomb").transform;
 		Do("wait 4.5");
-		Assert.Null(police.UnitInfo.UnitNameBox.Target);
+		Assert.Null(box.Target);
 		int boxes = WindowsRoot.HUD.transform.childCount;
 		GameLevel.Instance.AddFraction(155 - GameLevel.Instance.Fraction);
 		Do("wait 2.5");
 		Assert.Equal(boxes, WindowsRoot.HUD.transform.childCount);
 		Assert.NotNull(Singleton<UnitManager>.Instance.Fly.UnitInfo.UnitNameBox.Target);
+		// the wreck handed back out takes a name box of its own, not the fly's
+		Assert.Same(police.Transform, PoolUnitHelper.SpawnUnit(1002));
+		Assert.Same(police.Transform.Find("UnitBoxTarget"), police.UnitInfo.UnitNameBox.Target);
 		Do("click FightMainWnd/AnchorBottom/ButtonItem3");
 		Assert.Same(fx, GameObject.Find("Fx_Fire_Bomb").transform);
 		Do("key A up");

@@ -53,6 +53,8 @@ public class RunTests : GameTest
 		Assert.True(Shown(Fight + "AnchorTop/GridLevel/0"));
 		Assert.False(Shown(Fight + "AnchorTop/GridLevel/1"));
 		Assert.NotEmpty(Singleton<UnitManager>.Instance.PoliceCar);
+		// the level's police cap is read, not spent
+		Assert.Equal(2, Singleton<LevelBaseManager>.Instance.GetItem(1).PoliceCar);
 	}
 
 	[Fact]
