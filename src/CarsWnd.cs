@@ -319,7 +319,7 @@ public class CarsWnd : BaseWindow
         // player stays here with an error box.
         if (Singleton<PlayerDataManager>.Instance.RequestStart(mUserData.ID))
         {
-            LoadingHelper.LoadScene(2000);
+            LoadingHelper.LoadScene((int)EFixedSceneID.MAIN);
         }
         else
         {
@@ -332,7 +332,7 @@ public class CarsWnd : BaseWindow
     /// </summary>
     private void OnClickButtonMain(GameObject sender)
     {
-        LoadingHelper.LoadScene(2000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.MAIN);
     }
 
     /// <summary>
@@ -527,7 +527,7 @@ public class CarsWnd : BaseWindow
             Window<MessageWnd>.Instance.ConfirmHandler = () =>
             {
                 // Scene 3000 is the car-draw scene, also reached by OnClickButtonCars.
-                LoadingHelper.LoadScene(3000);
+                LoadingHelper.LoadScene((int)EFixedSceneID.CHEST);
             };
         }
     }
@@ -537,7 +537,7 @@ public class CarsWnd : BaseWindow
     /// </summary>
     private void OnClickButtonCars(GameObject sender)
     {
-        LoadingHelper.LoadScene(3000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.CHEST);
     }
 
     private void UpdateInfo(int id)

@@ -32,7 +32,7 @@ public class ChestWnd : BaseWindow
     public override void OnClickClose(GameObject sender)
     {
         Window<ChestWnd>.Close();
-        LoadingHelper.LoadScene(2000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.MAIN);
     }
 
     /// <summary>
@@ -222,7 +222,7 @@ public class ChestWnd : BaseWindow
 
     private void OnClickButtonGarage(GameObject sender)
     {
-        LoadingHelper.LoadScene(4000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.CARS);
     }
 
     /// <summary>

@@ -303,7 +303,7 @@ public class FightLoseWnd : BaseWindow
     void OnClickButtonContinue(GameObject sender)
     {
         Window<FightLoseWnd>.Close();
-        LoadingHelper.LoadScene(2000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.MAIN);
     }
 
     void OnClickButtonReward(GameObject sender)
@@ -355,7 +355,7 @@ public class FightLoseWnd : BaseWindow
     void OnClickButtonAgain(GameObject sender)
     {
         Window<FightLoseWnd>.Close();
-        LoadingHelper.LoadScene(5000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.LEVEL);
     }
 
 
@@ -367,12 +367,12 @@ public class FightLoseWnd : BaseWindow
         {
             Window<FightMainWnd>.Open();
         };
-        LoadingHelper.LoadScene(2000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.MAIN);
     }
 
     void OnClickButtonChest(GameObject sender)
     {
         Window<FightLoseWnd>.Close();
-        LoadingHelper.LoadScene(3000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.CHEST);
     }
 }

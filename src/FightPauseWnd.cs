@@ -24,6 +24,6 @@ public class FightPauseWnd : BaseWindow
     {
         // Restored before loading, otherwise the next scene would start frozen.
         Time.timeScale = 1.0f;
-        LoadingHelper.LoadScene(2000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.MAIN);
     }
 }

@@ -214,12 +214,12 @@ public class InGameMainWnd : BaseWindow
 
     void OnClickButtonGarage(GameObject sender)
     {
-        LoadingHelper.LoadScene(4000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.CARS);
     }
 
     void OnClickButtonChest(GameObject sender)
     {
-        LoadingHelper.LoadScene(3000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.CHEST);
     }
 
     void OnClickButtonQuest(GameObject sender)

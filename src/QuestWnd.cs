@@ -99,6 +99,6 @@ public class QuestWnd : BaseWindow
             return;
         }
 
-        LoadingHelper.LoadScene(5000);
+        LoadingHelper.LoadScene((int)EFixedSceneID.LEVEL);
     }
 }
