@@ -45,7 +45,7 @@ public class Controller : MonoBehaviour {
 		float dz = mLocalPlayer.Transform.position.z - mTrans.transform.position.z;
 		// Yaw in radians measured from +z toward +x; e.g. dx = dz = 1 gives 45 degrees after
 		// scaling.
-		float mDeg = Mathf.Atan2(dx, dz);
-		mTrans.transform.eulerAngles = new Vector3(20, mDeg*57.29578f, 0);
+		float angle = Mathf.Atan2(dx, dz);
+		mTrans.transform.eulerAngles = new Vector3(20, angle*Mathf.Rad2Deg, 0);
 	}
 }

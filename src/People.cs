@@ -20,14 +20,11 @@ public class People : MonoBehaviour {
     {
         if (player == null) return;
 
-        float dx, dz;
-	    float offsetX = player.Transform.position.x - mTrans.position.x;
-	    dx = offsetX;
-	    float offsetZ = player.Transform.position.z - mTrans.position.z;
-	    dz = offsetZ;
-	    // Atan2(dx, dz) measures yaw from +Z, so 57.29578 turns radians into degrees.
+	    float dx = player.Transform.position.x - mTrans.position.x;
+	    float dz = player.Transform.position.z - mTrans.position.z;
+	    // Atan2(dx, dz) measures yaw from +Z in radians.
 	    float f = Mathf.Atan2(dx, dz);
-	    mTrans.eulerAngles = new Vector3(0, f*57.29578f, 0f);
+	    mTrans.eulerAngles = new Vector3(0, f*Mathf.Rad2Deg, 0f);
 
 	}
 }
