@@ -61,18 +61,18 @@ public class UnitManager : Singleton<UnitManager>
         {
             // Car types 1 to 4 are police, armored, heavy armored and tank; any other value is not
             // stored.
-            switch (unit.UnitBase.CarType)
+            switch ((ECarType)unit.UnitBase.CarType)
             {
-                case 1:
+                case ECarType.POLICE_CAR:
                     mPoliceCar.Add(unit);
                     break;
-                case 2:
+                case ECarType.ARMORED_CAR:
                     mArmoredCar.Add(unit);
                     break;
-                case 3:
+                case ECarType.HEAVY_ARMORED_CAR:
                     mHeavyArmoredCar.Add(unit);
                     break;
-                case 4:
+                case ECarType.TANK:
                     mTank.Add(unit);
                     break;
             }
