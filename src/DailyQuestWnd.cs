@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Client.Table;
 
@@ -102,37 +101,36 @@ public class DailyQuestWnd : BaseWindow
         DailyTypeData dailyTypeData = Singleton<PlayerDataManager>.Instance.Data.DailyTypeData;
         // Activity is shown against a fixed maximum of 100; for example 40 activity gives "40/100"
         // and a slider value of 0.4.
-        labelActivity.text = string.Format(Localization.Get("活跃度: {0}/{1}"), (object)dailyQuestData.Activity, (object)100);
-        sliderActivity.value = (float)dailyQuestData.Activity / 100f;
-        foreach (TaskDaily taskDaily in Singleton<TaskDailyManager>.Instance.GetAllItem())
+        labelActivity.text = string.Format(Localization.Get("活跃度: {0}/{1}"), dailyQuestData.Activity, 100);
+        sliderActivity.value = dailyQuestData.Activity / 100f;
+        foreach (TaskDaily dailyBase in Singleton<TaskDailyManager>.Instance.GetAllItem())
         {
-            TaskDaily dailyBase = taskDaily;
-            GameObject gameObject = NGUITools.AddChild(itemGrid.gameObject, itemControl.gameObject);
-            NGUITools.SetActive(gameObject, true);
+            GameObject itemGameObject = NGUITools.AddChild(itemGrid.gameObject, itemControl.gameObject);
+            NGUITools.SetActive(itemGameObject, true);
             // Each row stores its task so the receive button can read it back from its parent.
-            gameObject.SetUserData<TaskDaily>(dailyBase);
-            DailyTypeItemData dailyTypeItemData = dailyTypeData.List.Find((Predicate<DailyTypeItemData>)(x => x.Type == dailyBase.Type));
-            DailyQuestItemData dailyQuestItemData = dailyQuestData.List.Find((Predicate<DailyQuestItemData>)(x => x.ID == dailyBase.ID));
-            UILabel labelName = gameObject.transform.GetComponent<UILabel>("LabelName");
-            UILabel labelCount = gameObject.transform.GetComponent<UILabel>("LabelCount");
-            Transform buttonReceive = gameObject.transform.Find("ButtonReceiveDailyQuest");
-            Transform labelDone = gameObject.transform.Find("LabelDone");
-            Transform labelUnDone = gameObject.transform.Find("LabelUnDone");
-            UIGrid rewardGrid = gameObject.transform.GetComponent<UIGrid>("ItemGrid");
-            Transform rewardControl = gameObject.transform.Find("ItemGrid/ItemControl");
+            itemGameObject.SetUserData<TaskDaily>(dailyBase);
+            DailyTypeItemData dailyTypeItemData = dailyTypeData.List.Find(x => x.Type == dailyBase.Type);
+            DailyQuestItemData dailyQuestItemData = dailyQuestData.List.Find(x => x.ID == dailyBase.ID);
+            UILabel labelName = itemGameObject.transform.GetComponent<UILabel>("LabelName");
+            UILabel labelCount = itemGameObject.transform.GetComponent<UILabel>("LabelCount");
+            Transform buttonReceive = itemGameObject.transform.Find("ButtonReceiveDailyQuest");
+            Transform labelDone = itemGameObject.transform.Find("LabelDone");
+            Transform labelUnDone = itemGameObject.transform.Find("LabelUnDone");
+            UIGrid rewardGrid = itemGameObject.transform.GetComponent<UIGrid>("ItemGrid");
+            Transform rewardControl = itemGameObject.transform.Find("ItemGrid/ItemControl");
             NGUITools.SetActive(rewardControl.gameObject, false);
             // Progress is shared per task type, so tasks of the same type read the same count; a
             // type with no record counts as 0.
             int num = dailyTypeItemData != null ? dailyTypeItemData.Count : 0;
             // The localized description is formatted with the target, then two wording
             // substitutions are applied to the text.
-            labelName.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(dailyBase.Type).Desc), (object)dailyBase.Target).Replace("警车", "敌车").Replace("警方单位", "敌方单位");
-            labelCount.text = string.Format("{0}/{1}", (object)num, (object)dailyBase.Target);
+            labelName.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(dailyBase.Type).Desc), dailyBase.Target).Replace("警车", "敌车").Replace("警方单位", "敌方单位");
+            labelCount.text = string.Format("{0}/{1}", num, dailyBase.Target);
             // Order matters: the claimed state is tested before progress. Claimed rows move to the
             // bottom and claimable rows to the top, while unfinished rows keep their place.
             if (dailyQuestItemData != null && dailyQuestItemData.Receive == 1)
             {
-                gameObject.transform.SetAsLastSibling();
+                itemGameObject.transform.SetAsLastSibling();
                 NGUITools.SetActive(buttonReceive.gameObject, false);
                 NGUITools.SetActive(labelDone.gameObject, true);
                 NGUITools.SetActive(labelUnDone.gameObject, false);
@@ -145,7 +143,7 @@ public class DailyQuestWnd : BaseWindow
             }
             else
             {
-                gameObject.transform.SetAsFirstSibling();
+                itemGameObject.transform.SetAsFirstSibling();
                 NGUITools.SetActive(buttonReceive.gameObject, true);
                 NGUITools.SetActive(labelDone.gameObject, false);
                 NGUITools.SetActive(labelUnDone.gameObject, false);
@@ -176,28 +174,27 @@ public class DailyQuestWnd : BaseWindow
         
         DailyTypeData dailyTypeData = Singleton<PlayerDataManager>.Instance.Data.DailyTypeData;
         AchievementData achievementData = Singleton<PlayerDataManager>.Instance.Data.AchievementData;
-        foreach (TaskAchieve taskAchieve in Singleton<TaskAchieveManager>.Instance.GetAllItem())
+        foreach (TaskAchieve achieveBase in Singleton<TaskAchieveManager>.Instance.GetAllItem())
         {
-            TaskAchieve achieveBase = taskAchieve;
-            GameObject gameObject = NGUITools.AddChild(itemGrid.gameObject, itemControl.gameObject);
-            NGUITools.SetActive(gameObject, true);
-            gameObject.SetUserData<TaskAchieve>(achieveBase);
-            DailyTypeItemData dailyTypeItemData = dailyTypeData.List.Find((Predicate<DailyTypeItemData>)(x => x.Type == achieveBase.Type));
-            DailyQuestItemData dailyQuestItemData = achievementData.List.Find((Predicate<DailyQuestItemData>)(x => x.ID == achieveBase.Id));
-            UILabel labelName = gameObject.transform.GetComponent<UILabel>("LabelName");
-            UILabel labelCount = gameObject.transform.GetComponent<UILabel>("LabelCount");
-            Transform buttonReceive = gameObject.transform.Find("ButtonReceiveAchievement");
-            Transform labelDone = gameObject.transform.Find("LabelDone");
-            Transform labelUnDone = gameObject.transform.Find("LabelUnDone");
+            GameObject itemGameObject = NGUITools.AddChild(itemGrid.gameObject, itemControl.gameObject);
+            NGUITools.SetActive(itemGameObject, true);
+            itemGameObject.SetUserData<TaskAchieve>(achieveBase);
+            DailyTypeItemData dailyTypeItemData = dailyTypeData.List.Find(x => x.Type == achieveBase.Type);
+            DailyQuestItemData dailyQuestItemData = achievementData.List.Find(x => x.ID == achieveBase.Id);
+            UILabel labelName = itemGameObject.transform.GetComponent<UILabel>("LabelName");
+            UILabel labelCount = itemGameObject.transform.GetComponent<UILabel>("LabelCount");
+            Transform buttonReceive = itemGameObject.transform.Find("ButtonReceiveAchievement");
+            Transform labelDone = itemGameObject.transform.Find("LabelDone");
+            Transform labelUnDone = itemGameObject.transform.Find("LabelUnDone");
             // The achievement reward is set on the row's first reward slot as a gem amount.
-            gameObject.transform.GetComponent<ItemControl>("ItemGrid/ItemControl").Gem = achieveBase.RewardDiamond;
+            itemGameObject.transform.GetComponent<ItemControl>("ItemGrid/ItemControl").Gem = achieveBase.RewardDiamond;
             
             int num = dailyTypeItemData != null ? dailyTypeItemData.Count : 0;
-            labelName.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(achieveBase.Type).Desc), (object)achieveBase.Target).Replace("警车", "敌车").Replace("警方单位", "敌方单位");
-            labelCount.text = string.Format("{0}/{1}", (object)num, (object)achieveBase.Target);
+            labelName.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(achieveBase.Type).Desc), achieveBase.Target).Replace("警车", "敌车").Replace("警方单位", "敌方单位");
+            labelCount.text = string.Format("{0}/{1}", num, achieveBase.Target);
             if (dailyQuestItemData != null && dailyQuestItemData.Receive == 1)
             {
-                gameObject.transform.SetAsLastSibling();
+                itemGameObject.transform.SetAsLastSibling();
                 NGUITools.SetActive(buttonReceive.gameObject, false);
                 NGUITools.SetActive(labelDone.gameObject, true);
                 NGUITools.SetActive(labelUnDone.gameObject, false);
@@ -210,7 +207,7 @@ public class DailyQuestWnd : BaseWindow
             }
             else
             {
-                gameObject.transform.SetAsFirstSibling();
+                itemGameObject.transform.SetAsFirstSibling();
                 NGUITools.SetActive(buttonReceive.gameObject, true);
                 NGUITools.SetActive(labelDone.gameObject, false);
                 NGUITools.SetActive(labelUnDone.gameObject, false);
@@ -248,7 +245,7 @@ public class DailyQuestWnd : BaseWindow
 
     private void OnClickButtonReceiveDailyQuestChest(GameObject sender)
     {
-        TaskActive taskActive = Singleton<TaskActiveManager>.Instance.GetItem((long)int.Parse(sender.name));
+        TaskActive taskActive = Singleton<TaskActiveManager>.Instance.GetItem(int.Parse(sender.name));
         // Activity is checked here before the claim request, so a click below the threshold does
         // nothing.
         if (taskActive == null || Singleton<PlayerDataManager>.Instance.Data.DailyQuestData.Activity < taskActive.Active || !Singleton<PlayerDataManager>.Instance.RequestReceiveDailyQuestChest(taskActive.Id))
@@ -274,20 +271,20 @@ public class DailyQuestWnd : BaseWindow
     /// </summary>
     private void InitDailyChest(UIButton button)
     {
-        TaskActive dailyChestBase = Singleton<TaskActiveManager>.Instance.GetItem((long)int.Parse(button.name));
+        TaskActive dailyChestBase = Singleton<TaskActiveManager>.Instance.GetItem(int.Parse(button.name));
         if (dailyChestBase == null)
             return;
 
-        Transform transform = button.transform.Find("Hight");
+        Transform hight = button.transform.Find("Hight");
         if (Singleton<PlayerDataManager>.Instance.Data.DailyQuestData.Activity < dailyChestBase.Active)
         {
             button.isEnabled = false;
-            NGUITools.SetActive(transform.gameObject, false);
+            NGUITools.SetActive(hight.gameObject, false);
         }
-        else if (!Singleton<PlayerDataManager>.Instance.Data.DailyQuestData.ChestList.Exists((Predicate<DailyQuestChestData>)(x => x.ID == dailyChestBase.Id)))
+        else if (!Singleton<PlayerDataManager>.Instance.Data.DailyQuestData.ChestList.Exists(x => x.ID == dailyChestBase.Id))
         {
             button.isEnabled = true;
-            NGUITools.SetActive(transform.gameObject, true);
+            NGUITools.SetActive(hight.gameObject, true);
         }
         else
             NGUITools.SetActive(button.gameObject, false);

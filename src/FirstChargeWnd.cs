@@ -97,10 +97,7 @@ public class FirstChargeWnd : BaseWindow
     {
         // The object name is passed to the Android activity, presumably so results can be routed
         // back to this object.
-        new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("bsc", new object[1]
-        {
-                 (object) this.gameObject.name
-        });
+        new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("bsc", this.gameObject.name);
     }
 
     private void OnClickButtonReceive(GameObject sender)
@@ -113,10 +110,7 @@ public class FirstChargeWnd : BaseWindow
 
     private void OnClickButtonMovie(GameObject sender)
     {
-        new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("fcm", new object[1]
-        {
-          (object) this.gameObject.name
-        });
+        new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("fcm", this.gameObject.name);
     }
 
     /// <summary>

@@ -53,15 +53,15 @@ public class PackageWnd : BaseWindow
                 continue;
             }
             
-            GameObject gameObject = NGUITools.AddChild(mItemGrid.gameObject, mItemControl.gameObject);
-            NGUITools.SetActive(gameObject, true);
+            GameObject itemGameObject = NGUITools.AddChild(mItemGrid.gameObject, mItemControl.gameObject);
+            NGUITools.SetActive(itemGameObject, true);
 
-            Transform transformButtonUse = gameObject.transform.Find("ButtonUse");
+            Transform transformButtonUse = itemGameObject.transform.Find("ButtonUse");
             if (itembase.Type == 4 || itembase.Type == 5 || itembase.Type == 6)
             {
                 // Moving each openable row to first sibling puts all types 4–6 before other items
                 // after Reposition.
-                gameObject.transform.SetAsFirstSibling();
+                itemGameObject.transform.SetAsFirstSibling();
                 NGUITools.SetActive(transformButtonUse.gameObject, true);
             }
             else
@@ -69,7 +69,7 @@ public class PackageWnd : BaseWindow
                 NGUITools.SetActive(transformButtonUse.gameObject, false);
             }
 
-            ItemControl itemControl = gameObject.GetComponent<ItemControl>();
+            ItemControl itemControl = itemGameObject.GetComponent<ItemControl>();
             itemControl.SetItem(itembase, data.Num);
         }
         mItemGrid.Reposition();
