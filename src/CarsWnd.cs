@@ -137,7 +137,7 @@ public class CarsWnd : BaseWindow
     /// </summary>
     private IEnumerator Init()
     {
-        Package mCars = Singleton<PlayerDataManager>.Instance.Cars;
+        Package cars = Singleton<PlayerDataManager>.Instance.Cars;
         int has = 0;
         int all = 0;
 
@@ -184,20 +184,20 @@ public class CarsWnd : BaseWindow
                 continue;
             }
 
-            GameObject mCurrObject = NGUITools.AddChild(itemGridChild.transform.Find("Rotation").gameObject, goModel);
-            mCurrObject.transform.localPosition = Vector3.zero;
-            mCurrObject.transform.localRotation = Quaternion.identity;
+            GameObject currObject = NGUITools.AddChild(itemGridChild.transform.Find("Rotation").gameObject, goModel);
+            currObject.transform.localPosition = Vector3.zero;
+            currObject.transform.localRotation = Quaternion.identity;
             // The scale of 60 fits the shared show model into the UI-space grid. ChestGetWnd adds
             // the same prefabs at scale 1 under its own parents.
-            mCurrObject.transform.localScale = new Vector3(60.0f, 60.0f, 60.0f);
+            currObject.transform.localScale = new Vector3(60.0f, 60.0f, 60.0f);
 
             // 未拥有的车辆, 设置为灰色
-            if (!mCars.ExistItem(item.ID))
+            if (!cars.ExistItem(item.ID))
             {
                 // Unowned cars are tinted dark grey on every material of the first MeshRenderer
                 // found. Accessing .materials gives per-renderer instances, so the shared asset is
                 // not recolored.
-                MeshRenderer meshRenderer = mCurrObject.GetComponentInChildren<MeshRenderer>();
+                MeshRenderer meshRenderer = currObject.GetComponentInChildren<MeshRenderer>();
                 Material[] materials = meshRenderer.materials;
                 for (int j = 0; j < materials.Length; j++)
                 {
@@ -211,7 +211,7 @@ public class CarsWnd : BaseWindow
             }
             // This reapplies the model's own layer to all its children so every part renders on
             // that layer.
-            NGUITools.SetLayer(mCurrObject, mCurrObject.layer);
+            NGUITools.SetLayer(currObject, currObject.layer);
         }
         // The label shows owned over listed, e.g. 3 owned of 12 with ID ≤ 500 gives "3/12".
         mLabelCount.text = string.Format("{0}/{1}", has, all);
@@ -244,7 +244,7 @@ public class CarsWnd : BaseWindow
 
                 // An owned car shows start plus level and skill info. An unowned one shows only
                 // the stats panel and the button back to the main screen.
-                if (mCars.ExistItem(item.ID))
+                if (cars.ExistItem(item.ID))
                 {
                     NGUITools.SetActive(mButtonBack.gameObject, false);
                     NGUITools.SetActive(mButtonStart.gameObject, true);
@@ -409,7 +409,7 @@ public class CarsWnd : BaseWindow
         UILabel labelSkillMax = mAnchorLeft.GetComponent<UILabel>("LabelMaxDesc");
         UILabel labelSkillFull = mAnchorLeft.GetComponent<UILabel>("LabelSkillMax");
         UILabel labelSkillValue = mAnchorLeft.GetComponent<UILabel>("LabelCount");
-        UISlider slicerSkillValue = mAnchorLeft.GetComponent<UISlider>("SliderCount");
+        UISlider sliderSkillValue = mAnchorLeft.GetComponent<UISlider>("SliderCount");
 
         labelSkillLvMin.text = string.Format("Lv.{0}", cars.SkillLv);
         labelSkillMin.text = UIHelper.GetSkillDesc(cars.SkillLv, Singleton<SkillManager>.Instance.GetItem(mUserData.ID),
@@ -421,7 +421,7 @@ public class CarsWnd : BaseWindow
             NGUITools.SetActive(labelSkillLvMax.gameObject, true);
             NGUITools.SetActive(labelSkillMax.gameObject, true);
             NGUITools.SetActive(labelSkillValue.gameObject, true);
-            NGUITools.SetActive(slicerSkillValue.gameObject, true);
+            NGUITools.SetActive(sliderSkillValue.gameObject, true);
             NGUITools.SetActive(labelSkillFull.gameObject, false);
 
             labelSkillLvMax.text = string.Format("Lv.{0}", cars.SkillLv + 1);
@@ -430,14 +430,14 @@ public class CarsWnd : BaseWindow
             labelSkillValue.text = string.Format("{0}/{1}", cars.Num, Singleton<SkillLevelUpManager>.Instance.GetItem(cars.SkillLv).Num);
             // The progress bar is owned copies over the copies needed at the current skill level,
             // e.g. 3 of 5 gives 0.6. The value can pass 1 when more are owned than needed.
-            slicerSkillValue.value = (float)cars.Num / (float)Singleton<SkillLevelUpManager>.Instance.GetItem(cars.SkillLv).Num;
+            sliderSkillValue.value = (float)cars.Num / (float)Singleton<SkillLevelUpManager>.Instance.GetItem(cars.SkillLv).Num;
         }
         else
         {
             NGUITools.SetActive(labelSkillLvMax.gameObject, false);
             NGUITools.SetActive(labelSkillMax.gameObject, false);
             NGUITools.SetActive(labelSkillValue.gameObject, false);
-            NGUITools.SetActive(slicerSkillValue.gameObject, false);
+            NGUITools.SetActive(sliderSkillValue.gameObject, false);
             NGUITools.SetActive(labelSkillFull.gameObject, true);
         }
     }
@@ -476,10 +476,10 @@ public class CarsWnd : BaseWindow
         {
             // The effect attaches to the grid slot named by the car ID. It is destroyed after 3
             // seconds so repeated upgrades do not pile up effects.
-            Transform rotation = mUICenterOnChild.transform.Find(mUserData.ID.ToString());
-            if (rotation != null)
+            Transform slot = mUICenterOnChild.transform.Find(mUserData.ID.ToString());
+            if (slot != null)
             {
-                Destroy(NGUITools.AddChild(rotation.gameObject, Resources.Load<GameObject>("Fx_ShengJi")), 3);
+                Destroy(NGUITools.AddChild(slot.gameObject, Resources.Load<GameObject>("Fx_ShengJi")), 3);
                 Singleton<SoundManager>.Instance.PlaySound("XiuLi_Fx", 0.5f);
             }
 
@@ -512,10 +512,10 @@ public class CarsWnd : BaseWindow
 
         if (Singleton<PlayerDataManager>.Instance.RequestSkillUp(mUserData.ID))
         {
-            Transform rotation = mUICenterOnChild.transform.Find(mUserData.ID.ToString());
-            if (rotation != null)
+            Transform slot = mUICenterOnChild.transform.Find(mUserData.ID.ToString());
+            if (slot != null)
             {
-                Destroy(NGUITools.AddChild(rotation.gameObject, Resources.Load<GameObject>("Fx_ShengJi")), 3);
+                Destroy(NGUITools.AddChild(slot.gameObject, Resources.Load<GameObject>("Fx_ShengJi")), 3);
                 Singleton<SoundManager>.Instance.PlaySound("XiuLi_Fx", 0.5f);
             }
 

@@ -61,12 +61,12 @@ public class ChestGetWnd : BaseWindow
                 return;
             }
 
-            GameObject mCurrObject = NGUITools.AddChild(mView.gameObject, goModel);
-            mCurrObject.transform.localPosition = Vector3.zero;
-            mCurrObject.transform.localRotation = Quaternion.identity;
+            GameObject currObject = NGUITools.AddChild(mView.gameObject, goModel);
+            currObject.transform.localPosition = Vector3.zero;
+            currObject.transform.localRotation = Quaternion.identity;
             // Models here keep scale 1 because the View and grid parents set the size.
-            mCurrObject.transform.localScale = Vector3.one;
-            NGUITools.SetLayer(mCurrObject, mCurrObject.layer);
+            currObject.transform.localScale = Vector3.one;
+            NGUITools.SetLayer(currObject, currObject.layer);
 
             NGUITools.SetActive(mLabelName.gameObject, true);
             NGUITools.SetActive(mView.gameObject, true);
@@ -112,8 +112,8 @@ public class ChestGetWnd : BaseWindow
         // at GetChild.
         for (int i = 0; i < role.Count; i++)
         {
-            UILabel mGridName = mItemGridName.GetChild(i).GetComponent<UILabel>();
-            Transform mGridView = mItemGridView.GetChild(i);
+            UILabel gridName = mItemGridName.GetChild(i).GetComponent<UILabel>();
+            Transform gridView = mItemGridView.GetChild(i);
             UnitBase item = Singleton<UnitBaseManager>.Instance.GetItem(role[i]);
             if (item == null)
             {
@@ -132,16 +132,16 @@ public class ChestGetWnd : BaseWindow
                 continue;
             }
 
-            GameObject mCurrObject = NGUITools.AddChild(mGridView.gameObject, goModel);
-            mCurrObject.transform.localPosition = Vector3.zero;
-            mCurrObject.transform.localRotation = Quaternion.identity;
-            mCurrObject.transform.localScale = Vector3.one;
-            NGUITools.SetLayer(mCurrObject, mCurrObject.layer);
+            GameObject currObject = NGUITools.AddChild(gridView.gameObject, goModel);
+            currObject.transform.localPosition = Vector3.zero;
+            currObject.transform.localRotation = Quaternion.identity;
+            currObject.transform.localScale = Vector3.one;
+            NGUITools.SetLayer(currObject, currObject.layer);
 
-            NGUITools.SetActive(mGridName.gameObject, true);
-            NGUITools.SetActive(mGridView.gameObject, true);
+            NGUITools.SetActive(gridName.gameObject, true);
+            NGUITools.SetActive(gridView.gameObject, true);
 
-            mGridName.text = string.Format("[{0}]{1}[-]", UIHelper.GetQualityColor(item.Quality), Localization.Get(item.Name));
+            gridName.text = string.Format("[{0}]{1}[-]", UIHelper.GetQualityColor(item.Quality), Localization.Get(item.Name));
             // Cars are revealed one at a time, half a second apart.
             yield return new WaitForSeconds(0.5f);
         }
