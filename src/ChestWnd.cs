@@ -114,12 +114,11 @@ public class ChestWnd : BaseWindow
         NGUITools.SetActive(mAnchorBottomRight.gameObject, false);
         
         int  unitBaseID = this.RandomUnitBaseID(this.mOneRandomInt);
-        PlayerDataManager instance = Singleton<PlayerDataManager>.Instance;
         List<int> list = new List<int>();
         list.Add(unitBaseID);
         // The prize is requested right after payment, before the animation, so closing
         // mid-animation does not lose it.
-        instance.RequestChest(list);
+        Singleton<PlayerDataManager>.Instance.RequestChest(list);
         UnitBase item = Singleton<UnitBaseManager>.Instance.GetItem(unitBaseID);
 
         // Animation is chosen by the drawn vehicle's quality; GREEN and any unlisted quality fall

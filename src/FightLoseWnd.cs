@@ -49,8 +49,8 @@ public class FightLoseWnd : BaseWindow
 
         // The reward size comes from the first settings item. The UI updates only if
         // RequestRewardMovie accepts the grant.
-        var gold = Singleton<SettingManager>.Instance.GetAllItem()[0].AdvGem;
-        if (Singleton<PlayerDataManager>.Instance.RequestRewardMovie(gold))
+        var gem = Singleton<SettingManager>.Instance.GetAllItem()[0].AdvGem;
+        if (Singleton<PlayerDataManager>.Instance.RequestRewardMovie(gem))
         {
             NGUITools.SetActive(mLabelGetMovieGold.gameObject, true);
             NGUITools.SetActive(mButtonMovie.gameObject, false);
@@ -58,10 +58,10 @@ public class FightLoseWnd : BaseWindow
             // Spending may have changed the gold total, so the chest button's visibility is
             // checked again against the cost of a single chest.
             NGUITools.SetActive(mButtonChest.gameObject, Singleton<PlayerDataManager>.Instance.Data.Gold >= Singleton<SettingManager>.Instance.GetAllItem()[0].ChestOne);
-            Window<MessageWnd>.Open().SetMessage(Localization.Get("领取成功"), string.Format(Localization.Get("恭喜你成功领取了 [8DEEEE]{0}钻石[-]"), gold), EMessageStyle.OK);
+            Window<MessageWnd>.Open().SetMessage(Localization.Get("领取成功"), string.Format(Localization.Get("恭喜你成功领取了 [8DEEEE]{0}钻石[-]"), gem), EMessageStyle.OK);
             // This counts the label up from 0 to the granted amount over half a second. iTween
             // passes a float, and it is truncated to whole units.
-            iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", gold, "time", 0.5f, "easetype", iTween.EaseType.easeOutQuad, "onupdate", new Action<object>((value) =>
+            iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", gem, "time", 0.5f, "easetype", iTween.EaseType.easeOutQuad, "onupdate", new Action<object>((value) =>
             {
                 var v = (int)(float)value;
                 mLabelGetMovieGold.text = string.Format(Localization.Get("恭喜你成功领取了 [8DEEEE]{0}钻石[-]"), v);
@@ -84,9 +84,9 @@ public class FightLoseWnd : BaseWindow
         // 5 * 60 * 60 = 18000 seconds, the same cooldown Start checks. For example, 3725 seconds
         // elapsed leaves 14275, shown as "03 : 57 : 55". Nothing clamps this, so a value past the
         // cooldown goes negative.
-        var leftTim = (int)(5 * 60 * 60 - time.TotalSeconds);
+        var leftTime = (int)(5 * 60 * 60 - time.TotalSeconds);
         mLabelMovieTime.text = string.Format("{0:D2} : {1:D2} : {2:D2}",
-            leftTim / 3600, (leftTim / 60) % 60, leftTim % 60);
+            leftTime / 3600, (leftTime / 60) % 60, leftTime % 60);
 
 
 
@@ -276,9 +276,9 @@ public class FightLoseWnd : BaseWindow
                 NGUITools.SetActive(mLabelMovieTime.gameObject, true);
                 // This uses the same countdown arithmetic as BindMovieError, but the format has no
                 // spaces around the colons.
-                var leftTim = (int)(5 * 60 * 60 - time.TotalSeconds);
+                var leftTime = (int)(5 * 60 * 60 - time.TotalSeconds);
                 mLabelMovieTime.text = string.Format("{0:D2}:{1:D2}:{2:D2}",
-                    leftTim / 3600, (leftTim / 60) % 60, leftTim % 60);
+                    leftTime / 3600, (leftTime / 60) % 60, leftTime % 60);
             }
 
             NGUITools.SetActive(mButtonChest.gameObject, Singleton<PlayerDataManager>.Instance.Data.Gold >= Singleton<SettingManager>.Instance.GetAllItem()[0].ChestOne);
@@ -341,8 +341,8 @@ public class FightLoseWnd : BaseWindow
         // This calls the Android activity's "flm" method with this object's name, presumably so
         // the native side can send the result back to BindMovieDone or BindMovieError. It works
         // only on Android.
-        var e = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-        e.Call("flm",this.gameObject.name);
+        var activity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+        activity.Call("flm",this.gameObject.name);
     }
 
 

@@ -158,13 +158,13 @@ public class InGameMainWnd : BaseWindow
             }
         }
 
-        AchievementData AchievementEntityData = Singleton<PlayerDataManager>.Instance.Data.AchievementData;
+        AchievementData achievementEntityData = Singleton<PlayerDataManager>.Instance.Data.AchievementData;
         TaskAchieve[] achieveDatas = Singleton<TaskAchieveManager>.Instance.GetAllItem();
         for (int i = 0; i < achieveDatas.Length; i++)
         {
             TaskAchieve achieveBase = achieveDatas[i];
             DailyTypeItemData typeEntity = dailyCount.List.Find(x => x.Type == achieveBase.Type);
-            DailyQuestItemData itemEntity = AchievementEntityData.List.Find(x => x.ID == achieveBase.Id);
+            DailyQuestItemData itemEntity = achievementEntityData.List.Find(x => x.ID == achieveBase.Id);
             int finishCount = typeEntity != null ? typeEntity.Count : 0;
             if (itemEntity == null || itemEntity.Receive != 1)
             {

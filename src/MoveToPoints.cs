@@ -71,17 +71,17 @@ public class MoveToPoints : MonoBehaviour
         mRigidbody.MovePosition(transform.position + dir.normalized * Speed * Time.fixedDeltaTime);
     }
 
-    private void OnCollisionEnter(Collision collider)
+    private void OnCollisionEnter(Collision collision)
     {
         // Only contact with the player halts traffic.
-        if (!collider.transform.CompareTag("Player")) return;
+        if (!collision.transform.CompareTag("Player")) return;
         mStop = true;
         mRigidbody.velocity = Vector3.zero;
         mRigidbody.angularVelocity = Vector3.zero;
         // 油罐车爆炸
         if (!Tanker || mBoom) return;
 
-        UnitInfo info = collider.transform.GetComponentInParent<UnitInfo>();
+        UnitInfo info = collision.transform.GetComponentInParent<UnitInfo>();
         if (info == null) return;
 
         Transform fire = PoolPrefabHelper.SpawnPrefab("Fx_Fire_Bomb", this.transform.position);

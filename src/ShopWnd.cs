@@ -211,11 +211,11 @@ public class ShopWnd : BaseWindow
         }
 
         Pay[] arrAll = Singleton<PayManager>.Instance.GetAllItem();
-        Pay goldBuy = arrAll[0];
+        Pay pay = arrAll[0];
 
         GameObject obj = NGUITools.AddChild(this.mItemGrid.gameObject, this.mItemControlGem.gameObject);
         NGUITools.SetActive(obj, true);
-        obj.SetUserData(goldBuy);
+        obj.SetUserData(pay);
 
         UILabel lblName = obj.transform.GetComponent<UILabel>("LabelName");
         UILabel lblNum = obj.transform.GetComponent<UILabel>("LabelNum");
@@ -223,14 +223,14 @@ public class ShopWnd : BaseWindow
         UILabel lblFirst = obj.transform.GetComponent<UILabel>("LabelFirst");
         UISprite spriteFirst = obj.transform.GetComponent<UISprite>("SpriteFirst");
 
-        lblName.text = string.Format("{0} {1}", goldBuy.Gem, Localization.Get("钻石"));
+        lblName.text = string.Format("{0} {1}", pay.Gem, Localization.Get("钻石"));
         lblNum.text = "";
-        spriteIcon.spriteName = goldBuy.Icon;
+        spriteIcon.spriteName = pay.Icon;
         spriteIcon.MakePixelPerfect();
 
         NGUITools.SetActive(lblFirst.gameObject, true);
         NGUITools.SetActive(spriteFirst.gameObject, false);
-        lblFirst.text = string.Format("观看视频后获得{0}钻", goldBuy.Reward);
+        lblFirst.text = string.Format("观看视频后获得{0}钻", pay.Reward);
 
         this.mItemGrid.Reposition();
     }
