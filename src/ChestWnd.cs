@@ -78,11 +78,11 @@ public class ChestWnd : BaseWindow
         this.mTenRandomInt = Singleton<ChestRandomManager>.Instance.GetItem(2L).Random;
         this.mTenOneRandomInt = Singleton<ChestRandomManager>.Instance.GetItem(3L).Random;
         this.mAnimator = GameObject.Find("ChouJiangJi").GetComponent<Animator>();
-        this.mLabelGold = base.transform.GetComponent<UILabel>("AnchorBottom/LabelGold");
-        this.mLabelGem = base.transform.GetComponent<UILabel>("AnchorBottom/LabelGem");
-        this.mAnchorBottom = base.transform.Find("AnchorBottom");
-        this.mAnchorBottomLeft = base.transform.Find("AnchorBottomLeft");
-        this.mAnchorBottomRight = base.transform.Find("AnchorBottomRight");
+        this.mLabelGold = this.transform.GetComponent<UILabel>("AnchorBottom/LabelGold");
+        this.mLabelGem = this.transform.GetComponent<UILabel>("AnchorBottom/LabelGem");
+        this.mAnchorBottom = this.transform.Find("AnchorBottom");
+        this.mAnchorBottomLeft = this.transform.Find("AnchorBottomLeft");
+        this.mAnchorBottomRight = this.transform.Find("AnchorBottomRight");
         // Prices shown here are the same ChestOne and ChestTen values charged in the click
         // handlers, so the labels match the cost.
         this.mLabelGold.text = Singleton<SettingManager>.Instance.GetAllItem()[0].ChestOne.ToString();
@@ -141,7 +141,7 @@ public class ChestWnd : BaseWindow
         // The tween only serves as a 3 second timer matching the animation; oncomplete swaps to
         // the prize window.
         iTween.ValueTo(
-            base.gameObject,
+            this.gameObject,
             iTween.Hash(
                 "from",
                 0,

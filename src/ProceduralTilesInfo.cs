@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using DataTable;
 
 public class ProceduralTilesInfo : MonoBehaviour {
     public EProceduralTilesInfo Top, Bottom, Left, Right;
@@ -101,7 +102,7 @@ public class ProceduralTilesInfo : MonoBehaviour {
         if (GameLevel.Instance != null) {
             // Crowds appear only outside quests or in a type 21 quest, and only while level time
             // runs.
-            if (QuestLevel.Instance == null || QuestLevel.Instance.CurrentQuest.Type == 21) {//正常游戏的情况下才出现角色
+            if (QuestLevel.Instance == null || QuestLevel.Instance.CurrentQuest.Type == (int)QuestType.SaveHeroTime) {//正常游戏的情况下才出现角色
                 if (GameLevel.Instance.UpdateLevelTime && !GameLevel.Instance.People) {
                     if (PeoplePoint != null) BindAddPoint();
                 }
