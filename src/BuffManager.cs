@@ -153,7 +153,7 @@ public class BuffManager
                 mUnit.AddHP(buffBase.Add);
                 break;
             case "DEAD":
-                mUnit.AddFace(buffBase.Add);
+                mUnit.AddForce(buffBase.Add);
                 break;
         }
     }

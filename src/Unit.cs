@@ -297,7 +297,7 @@ public abstract class Unit
     /// Pushes everything within the radius outward with force 3000, skipping colliders directly
     /// parented to this unit.
     /// </summary>
-    public void AddFace(int radius)
+    public void AddForce(int radius)
     {
         Vector3 pos = mTransform.position;
 

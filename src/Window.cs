@@ -72,7 +72,7 @@ public class Window<T> where T : BaseWindow
         mInstance = go.GetComponent<T>();
 		if(mInstance == null)
 		{
-			mInstance = go.AddComponent<T>();;
+			mInstance = go.AddComponent<T>();
 		}
 		Singleton<GuideManager>.Instance.OnWindowOpen(go, resourceName);
 		//窗体打开
