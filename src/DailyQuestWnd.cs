@@ -121,11 +121,11 @@ public class DailyQuestWnd : BaseWindow
             NGUITools.SetActive(rewardControl.gameObject, false);
             // Progress is shared per task type, so tasks of the same type read the same count; a
             // type with no record counts as 0.
-            int num = dailyTypeItemData != null ? dailyTypeItemData.Count : 0;
+            int finishCount = dailyTypeItemData != null ? dailyTypeItemData.Count : 0;
             // The localized description is formatted with the target, then two wording
             // substitutions are applied to the text.
             labelName.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(dailyBase.Type).Desc), dailyBase.Target).Replace("警车", "敌车").Replace("警方单位", "敌方单位");
-            labelCount.text = string.Format("{0}/{1}", num, dailyBase.Target);
+            labelCount.text = string.Format("{0}/{1}", finishCount, dailyBase.Target);
             // Order matters: the claimed state is tested before progress. Claimed rows move to the
             // bottom and claimable rows to the top, while unfinished rows keep their place.
             if (dailyQuestItemData != null && dailyQuestItemData.Receive == 1)
@@ -135,7 +135,7 @@ public class DailyQuestWnd : BaseWindow
                 NGUITools.SetActive(labelDone.gameObject, true);
                 NGUITools.SetActive(labelUnDone.gameObject, false);
             }
-            else if (num < dailyBase.Target)
+            else if (finishCount < dailyBase.Target)
             {
                 NGUITools.SetActive(buttonReceive.gameObject, false);
                 NGUITools.SetActive(labelDone.gameObject, false);
@@ -189,9 +189,9 @@ public class DailyQuestWnd : BaseWindow
             // The achievement reward is set on the row's first reward slot as a gem amount.
             itemGameObject.transform.GetComponent<ItemControl>("ItemGrid/ItemControl").Gem = achieveBase.RewardDiamond;
             
-            int num = dailyTypeItemData != null ? dailyTypeItemData.Count : 0;
+            int finishCount = dailyTypeItemData != null ? dailyTypeItemData.Count : 0;
             labelName.text = string.Format(Localization.Get(Singleton<TaskTypeManager>.Instance.GetItem(achieveBase.Type).Desc), achieveBase.Target).Replace("警车", "敌车").Replace("警方单位", "敌方单位");
-            labelCount.text = string.Format("{0}/{1}", num, achieveBase.Target);
+            labelCount.text = string.Format("{0}/{1}", finishCount, achieveBase.Target);
             if (dailyQuestItemData != null && dailyQuestItemData.Receive == 1)
             {
                 itemGameObject.transform.SetAsLastSibling();
@@ -199,7 +199,7 @@ public class DailyQuestWnd : BaseWindow
                 NGUITools.SetActive(labelDone.gameObject, true);
                 NGUITools.SetActive(labelUnDone.gameObject, false);
             }
-            else if (num < achieveBase.Target)
+            else if (finishCount < achieveBase.Target)
             {
                 NGUITools.SetActive(buttonReceive.gameObject, false);
                 NGUITools.SetActive(labelDone.gameObject, false);

@@ -52,9 +52,9 @@ public class InGameMainWnd : BaseWindow
             if (transforms[i].name == "ButtonRank")
             {
                 AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                bool flag = jc.GetStatic<AndroidJavaObject>("currentActivity").Call<bool>("setMG");
-                transforms[i].gameObject.SetActive(flag);
-                if (flag)
+                bool showRank = jc.GetStatic<AndroidJavaObject>("currentActivity").Call<bool>("setMG");
+                transforms[i].gameObject.SetActive(showRank);
+                if (showRank)
                 {
                     transforms[i].GetChild(1).localEulerAngles = new Vector3(0, 0, -90);
                 }
