@@ -91,8 +91,8 @@ public class ProceduralTilesInfo : MonoBehaviour {
                         name = "Zudang_04";
                         break;
                 }
-                var go1 = Resources.Load<GameObject>(name);
-                var go = Instantiate(go1, ObstructPoint[i].position, ObstructPoint[i].rotation) as GameObject;
+                var prefab = Resources.Load<GameObject>(name);
+                var go = Instantiate(prefab, ObstructPoint[i].position, ObstructPoint[i].rotation) as GameObject;
                 mObstructList.Add(go.gameObject);
                 yield return new WaitForSeconds(0.5f);
             }
